@@ -36,7 +36,8 @@ public class SqlServerStandIn
 
     void Start(TcpClient client)
     {
-        new Thread(() => { using (client) Serve(client.GetStream()); }) { IsBackground = true }.Start();
+        // A client that drops its connection ends only its own thread.
+        new Thread(() => { try { using (client) Serve(client.GetStream()); } catch (IOException) { } }) { IsBackground = true }.Start();
     }
 
     void Serve(NetworkStream stream)
@@ -87,8 +88,9 @@ public class SqlServerStandIn
         do
         {
             header = ReadExactly(stream, 8);
-            if (header == null) { type = 0; return null; }
-            message.Write(ReadExactly(stream, (header[2] << 8 | header[3]) - 8), 0, (header[2] << 8 | header[3]) - 8);
+            byte[] payload = header == null ? null : ReadExactly(stream, (header[2] << 8 | header[3]) - 8);
+            if (payload == null) { type = 0; return null; }
+            message.Write(payload, 0, payload.Length);
         } while ((header[1] & 1) == 0);
         type = header[0];
         return message.ToArray();
