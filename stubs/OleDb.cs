@@ -40,12 +40,11 @@ namespace System.Data.OleDb
 
     internal class OleDbParameter
     {
-        public string Name;
         public object Value;
 
+        // Jet binds by position, so the name is not kept.
         public OleDbParameter(string name, object value)
         {
-            Name = name;
             Value = value;
         }
     }

@@ -16,7 +16,6 @@ public class SqlServerStandIn
 {
     const int PacketSize = 4096;
     static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 }; // Latin1, code page 1252
-    readonly TcpListener listener;
     readonly string databasePath;
 
     public static void Main(string[] args)
@@ -29,7 +28,7 @@ public class SqlServerStandIn
     public SqlServerStandIn(int port, string databasePath)
     {
         this.databasePath = databasePath;
-        listener = new TcpListener(IPAddress.Loopback, port);
+        var listener = new TcpListener(IPAddress.Loopback, port);
         listener.Start();
         new Thread(() => { while (true) Start(listener.AcceptTcpClient()); }) { IsBackground = true }.Start();
     }
@@ -57,7 +56,7 @@ public class SqlServerStandIn
                 {
                     var request = new BinaryReader(new MemoryStream(message));
                     request.ReadBytes(request.ReadInt32() - 4); // ALL_HEADERS
-                    var command = new SqliteCommand(sqlite);
+                    using (var command = new SqliteCommand(sqlite))
                     try
                     {
                         if (type == 0x01) command.CommandText = Encoding.Unicode.GetString(request.ReadBytes(message.Length));
