@@ -50,8 +50,10 @@ public class ContactAccessTests : IDisposable
     }
 
     [Fact]
-    public void BadSelectGivesAnEmptyDataSet()
+    public void BadSelectOrTableThrowsOleDbException()
     {
-        Assert.Empty(new ContactAccess(databaseName, "Contacts").SQLAllQuery("Select * from Missing").Tables);
+        // The stand-in's OleDbException is internal, so it is told by its name.
+        Assert.Equal("OleDbException", Assert.ThrowsAny<Exception>(() => new ContactAccess(databaseName, "Contacts").SQLAllQuery("Select * from Missing")).GetType().Name);
+        Assert.Equal("OleDbException", Assert.ThrowsAny<Exception>(() => new ContactAccess(databaseName, "Missing").nextID()).GetType().Name);
     }
 }

@@ -45,8 +45,7 @@ namespace ThaiDic
             OleDbDataAdapter da = new OleDbDataAdapter(cmd);
             con.Open();
             DataSet resultDs = new DataSet();
-            // Fill errors are only written to the debug output, so callers get an empty DataSet
-            // instead of an exception.
+            // Fill errors are written to the debug output and thrown on to the caller.
             try
             {
 
@@ -56,13 +55,17 @@ namespace ThaiDic
             catch (System.IndexOutOfRangeException ex)//else for index out of range; 
             {
                 System.Diagnostics.Debug.WriteLine(ex);
+                throw;
             }
             catch (System.Data.OleDb.OleDbException ex)// OleDb error
             {
                 System.Diagnostics.Debug.WriteLine(ex);
+                throw;
             }
-
-            con.Close();
+            finally
+            {
+                con.Close();
+            }
             return resultDs;
         }
 
@@ -100,7 +103,6 @@ namespace ThaiDic
             strSQL = "Select *  from " + tableName;//sql string query use is supplied by database sturcture
             DataSet ds = ReturnDataSet(strSQL);
 
-            // If Fill failed, no table was added and Tables[0] throws.
             DataTable tbl = ds.Tables[0];
             if (tbl != null)
             {
