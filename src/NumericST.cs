@@ -62,11 +62,11 @@ public static class NumericST
                 // A lone "/" is read as 1.
                 if (integer.Equals("/")) integer = "1";
 
-                var resul = NumericST.isNumeric(integer, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | NumberStyles.AllowLeadingSign | NumberStyles.AllowThousands);
+                var valid = NumericST.isNumeric(integer, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | NumberStyles.AllowLeadingSign | NumberStyles.AllowThousands);
 
                 // Parse runs only after the same styles passed TryParse, so it cannot throw here;
                 // "1,000" gives 1000.
-                if (resul) result = Int32.Parse(integer, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | NumberStyles.AllowLeadingSign | NumberStyles.AllowThousands);
+                if (valid) result = Int32.Parse(integer, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | NumberStyles.AllowLeadingSign | NumberStyles.AllowThousands);
             }
             return result;
         }
@@ -88,9 +88,9 @@ public static class NumericST
 
                 if (integer.Equals("/")) integer = "1";
 
-                var resul = NumericST.isNumeric(integer, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | NumberStyles.AllowLeadingSign | NumberStyles.AllowThousands);
+                var valid = NumericST.isNumeric(integer, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | NumberStyles.AllowLeadingSign | NumberStyles.AllowThousands);
 
-                if (resul) result = Int32.Parse(integer, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | NumberStyles.AllowLeadingSign | NumberStyles.AllowThousands);
+                if (valid) result = Int32.Parse(integer, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | NumberStyles.AllowLeadingSign | NumberStyles.AllowThousands);
             }
             return result;
         }
@@ -113,9 +113,9 @@ public static class NumericST
                 Int64 parsed;
                 // Int64 range, so values above 2,147,483,647 still parse; the parsed value is
                 // discarded and parsed again below.
-                var resul = Int64.TryParse(integer, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | NumberStyles.AllowLeadingSign | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out parsed);
+                var valid = Int64.TryParse(integer, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | NumberStyles.AllowLeadingSign | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out parsed);
 
-                if (resul) result = Int64.Parse(integer, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | NumberStyles.AllowLeadingSign | NumberStyles.AllowThousands);
+                if (valid) result = Int64.Parse(integer, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | NumberStyles.AllowLeadingSign | NumberStyles.AllowThousands);
             }
             return result;
         }
@@ -135,9 +135,9 @@ public static class NumericST
 
                 if (doubl.Equals("/")) doubl = "1";
 
-                var resul = NumericST.isDouble(doubl, NumberStyles.Float);
+                var valid = NumericST.isDouble(doubl, NumberStyles.Float);
 
-                if (resul) result = Double.Parse(doubl, NumberStyles.Float);
+                if (valid) result = Double.Parse(doubl, NumberStyles.Float);
             }
             return result;
         }
@@ -159,9 +159,9 @@ public static class NumericST
 
                 if (doubl.Equals("/")) doubl = "1";
 
-                var resul = NumericST.isDouble(doubl, NumberStyles.Float);
+                var valid = NumericST.isDouble(doubl, NumberStyles.Float);
 
-                if (resul) result = Double.Parse(doubl, NumberStyles.Float);
+                if (valid) result = Double.Parse(doubl, NumberStyles.Float);
             }
             return result;
         }
@@ -184,9 +184,9 @@ public static class NumericST
 
                 if (doubl.Equals("/")) doubl = "1";
 
-                var resul = NumericST.isDouble(doubl, NumberStyles.Float);
+                var valid = NumericST.isDouble(doubl, NumberStyles.Float);
 
-                if (resul) result = Double.Parse(doubl, NumberStyles.Float);
+                if (valid) result = Double.Parse(doubl, NumberStyles.Float);
             }
             return result;
         }
@@ -210,9 +210,9 @@ public static class NumericST
 
                 if (doubl.Equals("/")) doubl = "1";
 
-                var resul = NumericST.isDouble(doubl, NumberStyles.Float);
+                var valid = NumericST.isDouble(doubl, NumberStyles.Float);
 
-                if (resul) result = Double.Parse(doubl, NumberStyles.Float);
+                if (valid) result = Double.Parse(doubl, NumberStyles.Float);
             }
             return result;
         }
@@ -235,9 +235,9 @@ public static class NumericST
 
             if (doubl.Equals("/")) doubl = "1";
 
-            var resul = NumericST.isDouble(doubl, NumberStyles.Float);
+            var valid = NumericST.isDouble(doubl, NumberStyles.Float);
 
-            if (resul) result = Double.Parse(doubl, NumberStyles.Float).ToString();
+            if (valid) result = Double.Parse(doubl, NumberStyles.Float).ToString();
         }
         return result;
 

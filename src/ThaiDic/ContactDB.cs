@@ -75,18 +75,18 @@ namespace ThaiDic
             string test = "test";
             foreach (DataRow dr in tmp.Rows)
             {
-                String sm1 = dr[table].ToString();
+                String idText = dr[table].ToString();
 
                 // An empty ID value stops the scan and the result falls back to 1.
-                if (sm1.Equals(""))
+                if (idText.Equals(""))
                 {
                     test = "";
                     break;
                 }
 
                 // Throws FormatException if a non-empty value is not an integer.
-                tmpID = int.Parse(sm1);
-                test = sm1;
+                tmpID = int.Parse(idText);
+                test = idText;
 
 
             }
