@@ -26,7 +26,7 @@ public class ContactAccessTests : IDisposable
     }
 
     [Fact]
-    public void J4_ReadsTableAndGivenSelect()
+    public void ReadsTableAndGivenSelect()
     {
         Assert.Equal(3, new ContactAccess(databaseName, "Contacts").SQLAllQuery().Tables["Contacts"].Rows.Count);
         var rows = new ContactAccess(databaseName, "Contacts").SQLAllQuery("Select CompanyName from Contacts where ID = 2").Tables[0].Rows;
@@ -34,7 +34,7 @@ public class ContactAccessTests : IDisposable
     }
 
     [Fact]
-    public void J5_FindsOneCompanysRows()
+    public void FindsOneCompanysRows()
     {
         var access = new ContactAccess(databaseName, "Contacts");
         var rows = access.SQLQueryComplicate("Siam Co").Tables["Contacts"].Rows;
@@ -43,7 +43,7 @@ public class ContactAccessTests : IDisposable
     }
 
     [Fact]
-    public void J6_NextIDIsRowCountPlusOne()
+    public void NextIDIsRowCountPlusOne()
     {
         Assert.Equal(4, new ContactAccess(databaseName, "Contacts").nextID());
         Assert.Equal(1, new ContactAccess(databaseName, "Empty").nextID());

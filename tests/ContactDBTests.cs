@@ -42,7 +42,7 @@ public class ContactDBTests : IClassFixture<SqlServerFixture>
     }
 
     [Fact]
-    public void J7_QueriesThroughTheAppSetting()
+    public void QueriesThroughTheAppSetting()
     {
         Assert.Equal(ConfigurationManager.AppSettings["cnstr"], db.getConnectConfig());
         DataTable table = db.ContactDBConfig("Select * from Contacts where CompanyID = 2", "Contacts");
@@ -52,7 +52,7 @@ public class ContactDBTests : IClassFixture<SqlServerFixture>
     }
 
     [Fact]
-    public void J8_ChildRowsReachTheirParent()
+    public void ChildRowsReachTheirParent()
     {
         DataTable contacts = db.ContactDBConfigRelation("Select * from Companies", "Select * from Contacts", "Companies", "Contacts", "CompanyID");
         Assert.Equal("Contacts", contacts.TableName);
@@ -60,7 +60,7 @@ public class ContactDBTests : IClassFixture<SqlServerFixture>
     }
 
     [Fact]
-    public void J9_NextIDIsLastIDPlusOne()
+    public void NextIDIsLastIDPlusOne()
     {
         var table = new DataTable();
         table.Columns.Add("ID");
@@ -73,7 +73,7 @@ public class ContactDBTests : IClassFixture<SqlServerFixture>
     }
 
     [Fact]
-    public void J10_TellsWhetherKeysAreFree()
+    public void TellsWhetherKeysAreFree()
     {
         Assert.False(db.checkComplicatePrimarykey("11", "Contacts", "ID"));
         Assert.True(db.checkComplicatePrimarykey("99", "Contacts", "ID"));

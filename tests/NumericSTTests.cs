@@ -13,7 +13,7 @@ public class NumericSTTests
     }
 
     [Fact]
-    public void J1_ChecksTypedText()
+    public void ChecksTypedText()
     {
         Assert.True(NumericST.isNumeric("42", Integer));
         Assert.False(NumericST.isNumeric("4.2", Integer));
@@ -34,7 +34,7 @@ public class NumericSTTests
     }
 
     [Fact]
-    public void J2_ReadsWholeNumbers()
+    public void ReadsWholeNumbers()
     {
         Assert.Equal(1000, NumericST.returnIntegerNumeric(" 1,000 "));
         Assert.Equal(-5, NumericST.returnIntegerNumericNull("-5"));
@@ -43,7 +43,7 @@ public class NumericSTTests
     }
 
     [Fact]
-    public void J3_ReadsDecimalNumbers()
+    public void ReadsDecimalNumbers()
     {
         Assert.Equal(2.5, NumericST.returnDoubleNumeric("2.5"));
         Assert.Equal(2.5, NumericST.returnDoubleNumericNull("2.5"));
